@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// интерфейс для взаимодействия с доп мисс объектами
+public class ExtraObjects : MonoBehaviour
+{
+
+}
