@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +8,15 @@ using UnityEngine;
 public class Coin : MonoBehaviour
 {
     public bool isDoubleCoin = false;
+
+    /// <summary>
+    /// The coin credits itself once, after flying for 1 / CoinSpeed seconds.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        yield return new WaitForSeconds(1 / GameController.Instance.CoinSpeed);
+        AddCoin();
+    }
 
     public void AddCoin()
     {
