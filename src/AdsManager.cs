@@ -36,7 +36,7 @@ public class AdsManager : MonoBehaviour, IRewardedVideoAdListener
 	    Appodeal.disableLocationPermissionCheck();
 	    Appodeal.initialize(appKey, Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
 		// Show Method can only be called after initialization
-        Appodeal.setRewardedVideoCallbacks(this);
+        Appodeal.setRewardedVideoCallbacks(Instance);
 	}
 
     public void ShowIntersitial()
