@@ -45,6 +45,8 @@ namespace UnityEngine
             time = 0;
             Time.timeScale = 1f;
             PointerOverUI = false;
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = true;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
 
