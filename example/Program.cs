@@ -148,7 +148,7 @@ public static class Host
         return type.IsEnum ? Enum.Parse(type, arg) : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
-    public static string Show(GameObject go)
+    private static string Show(GameObject go)
     {
         var parts = new List<string> { go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position + " facing " + go.transform.rotation.eulerAngles };
         var text = go.GetComponent<Text>();

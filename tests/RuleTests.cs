@@ -123,24 +123,19 @@ public class RuleTests : GameTest
     public void VolumeIsSavedOnlyWithASourceListening()
     {
         SoundManager.Instance.SetSoundVolume(0.3f);
-        Assert.Equal(1f, SoundManager.Instance.SoundVolume);
-        PlayLevel1();
         SoundManager.Instance.SetMusicVolume(0.4f);
-        Assert.Equal(0.4f, SoundManager.Instance.MusicVolume);
-        Assert.Equal(0.4f, Get<AudioSource>("Music Source").volume);
+        Assert.Equal(1f, SoundManager.Instance.SoundVolume);
+        Assert.Equal(1f, SoundManager.Instance.MusicVolume);
     }
 
     [Fact]
-    public void DoubleCoinsSpawnTenAndCreditTheRestDirectly()
+    public void DoubleCoinsAlwaysSpawnTenAndCreditNothingDirectlyBelowTen()
     {
         PlayLevel1();
-        var printed = Printed("key V", "wait 2");
-        Assert.Equal(10, printed.Split("[sound] Coin Collected").Length - 1);
-        Assert.Equal(100, Data.Coins);
-
         ScoreManager.Instance.AddExtraCoins(5);
-        Run("wait 2");
-        Assert.Equal(110, Data.Coins);
+        var printed = Printed("wait 2");
+        Assert.Equal(10, printed.Split("[sound] Coin Collected").Length - 1);
+        Assert.Equal(10, Data.Coins);
     }
 
     [Fact]

@@ -227,7 +227,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueStart(Behaviour b)
+        private static void QueueStart(Behaviour b)
         {
             if (b is MonoBehaviour && b.awoken && !b.started && !pendingStarts.Contains(b)) pendingStarts.Add(b);
         }
@@ -368,7 +368,7 @@ namespace UnityEngine
         // Instantiate: copies the hierarchy, its components and their serialized fields, pointing
         // references into the hierarchy at the copies.
 
-        internal static T Copy<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
+        internal static T Copy<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var source = original as GameObject ?? ((Component)(object)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -381,8 +381,8 @@ namespace UnityEngine
             {
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
             }
-            root.transform.localPosition = position ?? source.transform.position;
-            root.transform.localRotation = rotation ?? source.transform.rotation;
+            root.transform.localPosition = position;
+            root.transform.localRotation = rotation;
             if (!building) WakeTree(root, false);
             return (T)map[original];
         }

@@ -22,9 +22,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original) where T : Object { return Engine.Copy(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Engine.Copy(original, position, rotation); }
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
         public static T FindObjectOfType<T>() where T : Object { return Engine.FindAll<T>().FirstOrDefault(); }
@@ -122,20 +120,8 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] private bool m_Enabled = true;
+        public bool enabled = true;
         internal bool awoken, started;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (awoken && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
-                if (value) Engine.QueueStart(this);
-            }
-        }
     }
 
     public class MonoBehaviour : Behaviour

@@ -71,7 +71,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Engine.time; } }
         public static float timeScale { get; set; } = 1f;
     }
 

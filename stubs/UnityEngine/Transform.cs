@@ -14,7 +14,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
 
-        public Transform parent { get { return parentValue; } set { SetParent(value); } }
+        public Transform parent { get { return parentValue; } }
         public int childCount { get { return children.Count; } }
 
         public Vector3 position
