@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using TouchControlsKit;
@@ -16,24 +17,29 @@ public static class Host
 {
     public static void Main()
     {
+        // The saved progress, kept between runs as Unity keeps PlayerPrefs.
+        PlayerPrefs.FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Game", "PlayerPrefs.txt");
         Start();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             Execute(line);
         }
+        PlayerPrefs.Save();
     }
 
     public static void Start()
     {
         Engine.Reset();
+        PlayerPrefs.Load();
         Scenes.Register();
         SceneManager.LoadScene(0);
         Engine.Step();
     }
 
     /// <summary>
-    /// wait SECONDS, tap OBJECT, stick CONTROL X Y, key KEYCODE, call OBJECT METHOD [ARG], show OBJECT.
+    /// wait SECONDS, tap OBJECT, stick CONTROL X Y, key KEYCODE, call OBJECT METHOD [ARG], network off|on,
+    /// show OBJECT.
     /// </summary>
     public static void Execute(string line)
     {
@@ -68,6 +74,9 @@ public static class Host
                 break;
             case "call":
                 Call(words);
+                break;
+            case "network":
+                Application.internetReachability = rest == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
                 break;
             case "show":
                 if (Found(rest))

@@ -177,10 +177,10 @@ public class ScoreManager : MonoBehaviour
 
             scoreSliderFill.fillAmount = sliderValue;
 
-            if (sliderValue >= sliderValueToNextGoal)
+            if (goalIndex < starsImgs.Length && sliderValue >= sliderValueToNextGoal)
             {
                 starsInCurrentLevel++;
-                // goalIndex indexes starsImgs, so there needs to be one image per goal.
+                // goalIndex indexes starsImgs, so no goal is reached past the last image.
                 starsImgs[goalIndex].sprite = starFilled;
                 goalIndex++;
 

@@ -7,5 +7,6 @@ public enum SpawnpointType
     Default,
     Lift,
     Level1,
-    Level2
+    Level2,
+    Level3
 }

@@ -1,9 +1,10 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The slot machine: a launch, paid in coins or by a rewarded video, unlocks one of the weapons at
-/// random.
+/// The slot machine: a launch, paid in coins or by a rewarded video, unlocks one of the weapons not
+/// yet unlocked, at random.
 /// </summary>
 public class WeaponShopPanel : MonoBehaviour
 {
@@ -19,10 +20,16 @@ public class WeaponShopPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// With fewer coins than the cost nothing is taken and nothing spins.
+    /// With fewer coins than the cost, or with every weapon unlocked, nothing is taken and nothing
+    /// spins.
     /// </summary>
     public void Launch()
     {
+        if (LockedWeaponIDs().Length == 0)
+        {
+            return;
+        }
+
         if (Data.Coins < launchCost)
         {
             if (AnalyticsManager.Instance)
@@ -62,6 +69,12 @@ public class WeaponShopPanel : MonoBehaviour
 
     private void Spin()
     {
+        var lockedIDs = LockedWeaponIDs();
+        if (lockedIDs.Length == 0)
+        {
+            return;
+        }
+
         if (SoundManager.Instance)
         {
             SoundManager.Instance.PlaySound(SoundManager.SoundName.Roulette);
@@ -69,14 +82,18 @@ public class WeaponShopPanel : MonoBehaviour
         }
 
         // IDs index the weapons in the order WeaponManager loads them.
-        var weapons = Resources.LoadAll<Weapon>("Weapons");
-        int id = Random.Range(0, weapons.Length);
+        int id = lockedIDs[Random.Range(0, lockedIDs.Length)];
         Data.UnlockWeapon(id);
-        prizeTxt.text = weapons[id].Name;
+        prizeTxt.text = Resources.LoadAll<Weapon>("Weapons")[id].Name;
 
         if (SoundManager.Instance)
         {
             SoundManager.Instance.PlaySound(SoundManager.SoundName.WinGetItem);
         }
+    }
+
+    private static int[] LockedWeaponIDs()
+    {
+        return Enumerable.Range(0, Resources.LoadAll<Weapon>("Weapons").Length).Where(id => !Data.IsWeaponUnlocked(id)).ToArray();
     }
 }

@@ -314,30 +314,34 @@ public class JobTests : GameTest
         Assert.True(Find("Weapon Shop Panel").activeSelf);
         Assert.Equal("100", Text("Cost Text"));
 
-        Data.Coins = 150;
-        printed = Printed("tap Launch Btn");
-        Assert.Contains("[analytics] Launch Slot Machine", printed);
-        Assert.Equal(50, Data.Coins);
-        Assert.True(Data.IsWeaponUnlocked(System.Array.IndexOf(Scenes.Weapons, Text("Prize Text"))));
+        Data.Coins = 700;
+        var prizes = new System.Collections.Generic.List<string>();
+        foreach (var launch in new[] { "Launch", "Video", "Launch", "Launch", "Video", "Launch", "Launch" })
+        {
+            printed = Printed("tap " + launch + " Btn");
+            Assert.Contains(launch == "Video" ? "[ads] rewarded video shown" : "[analytics] Launch Slot Machine", printed);
+            prizes.Add(Text("Prize Text"));
+        }
+        Assert.Equal(Scenes.Weapons.Skip(1).OrderBy(w => w), prizes.OrderBy(w => w));
+        Assert.Equal(200, Data.Coins);
+        Run("tap Launch Btn");
+        Assert.Equal(200, Data.Coins);
 
-        Get<Text>("Prize Text").text = "";
-        printed = Printed("tap Video Btn");
-        Assert.Contains("[ads] rewarded video shown", printed);
-        Assert.Contains(Text("Prize Text"), Scenes.Weapons);
-        Assert.Equal(50, Data.Coins);
+        Run("tap Close Shop Btn");
+        Assert.False(Find("Weapon Shop Panel").activeSelf);
     }
 
     [Fact]
     public void PauseRestartMenu()
     {
         PlayLevel1();
-        Run("tap Pause Btn");
+        Assert.Contains("[sound] Level paused", Printed("tap Pause Btn"));
         Assert.Equal(0, Time.timeScale);
         Assert.False(Playing("Level"));
         Walk(0.2f);
         Assert.Equal(0, Player.position.z);
 
-        Run("tap Resume Btn");
+        Assert.Contains("[sound] Level resumed", Printed("tap Resume Btn"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(Playing("Level"));
 
@@ -406,15 +410,15 @@ public class JobTests : GameTest
     [Fact]
     public void RateUs()
     {
-        Run("call Rate Panel ShowRatePanel");
+        Run("tap Rate Us Btn");
         Assert.True(Find("Rate Panel").activeSelf);
         Assert.Contains("[url] market://details?id=com.example.game", Printed("tap Rate Btn"));
         Assert.Equal((int)AskRateType.Asked, Data.AskRateStatus);
         Assert.False(Find("Rate Panel").activeSelf);
 
-        Run("call Rate Panel ShowRatePanel", "tap Dont Ask Btn");
+        Run("tap Rate Us Btn", "tap Dont Ask Btn");
         Assert.Equal((int)AskRateType.DontAskAgain, Data.AskRateStatus);
-        Run("call Rate Panel ShowRatePanel", "tap Ask Later Btn");
+        Run("tap Rate Us Btn", "tap Ask Later Btn");
         Assert.Equal((int)AskRateType.AskLater, Data.AskRateStatus);
         Assert.False(Find("Rate Panel").activeSelf);
     }
@@ -422,13 +426,33 @@ public class JobTests : GameTest
     [Fact]
     public void SavedProgressAndDebugKeys()
     {
-        PlayLevel1();
-        Data.Coins = 5;
-        Run("key P");
-        Assert.Equal(0, Data.Coins);
-        Assert.Equal(0, Data.LastLevelUnlocked);
+        // Two runs of the game, the first saving on quit as the example does.
+        PlayerPrefs.FilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+        try
+        {
+            PlayLevel1();
+            Run("key C", "wait 3.5", "tap Menu Btn", "wait 0.1");
+            PlayerPrefs.Save();
+            Host.Start();
+            Assert.Equal("10", Text("Total Coins Text"));
+            Assert.Equal(1, Data.LastLevelUnlocked);
 
-        Run("key Escape");
+            PlayLevel1();
+            Run("key P");
+            Assert.Equal(0, Data.Coins);
+            Assert.Equal(0, Data.LastLevelUnlocked);
+            PlayerPrefs.Save();
+            Host.Start();
+            Assert.Equal("0", Text("Total Coins Text"));
+        }
+        finally
+        {
+            System.IO.File.Delete(PlayerPrefs.FilePath);
+            PlayerPrefs.FilePath = null;
+        }
+
+        PlayLevel1();
+        Assert.Contains("[cursor] Locked", Printed("key Escape"));
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         Assert.False(Cursor.visible);
         Run("key Escape");
@@ -444,7 +468,7 @@ public class JobTests : GameTest
         Run("call Scenes Controller RestartLevel", "wait 0.02");
         Assert.NotSame(controller, ScenesController.Instance);
         Run("call Scenes Controller LoadNextLevel", "wait 0.02");
-        Assert.Equal("Cinematic", Scene());
+        Assert.Equal("Level 3", Scene());
         Run("call Scenes Controller LoadLevelByName Floor_2", "wait 0.02");
         Assert.Equal("Floor_2", Scene());
         Run("call Scenes Controller LoadMenu", "wait 0.02");

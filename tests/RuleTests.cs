@@ -35,10 +35,10 @@ public class RuleTests : GameTest
         Assert.Equal(1, ScoreManager.Instance.StarsInCurrentLevel);
         Assert.Equal("Star Empty", Get<Image>("Score Star 2").sprite.name);
 
-        ScoreManager.Instance.AddScore(600);
+        ScoreManager.Instance.AddScore(800);
         ScoreManager.Instance.AddScore(100);
-        Assert.Equal("900/800", Text("Score Text"));
-        Run("wait 2");
+        Assert.Equal("1100/800", Text("Score Text"));
+        Run("wait 2.2");
         Assert.Equal(3, ScoreManager.Instance.StarsInCurrentLevel);
         Assert.Equal(3, Data.GetStarsInLevel(1));
     }
@@ -85,6 +85,22 @@ public class RuleTests : GameTest
         Assert.True(Find("Level 3 Lock").activeSelf);
         Load("Floor_2");
         Assert.False(Find("Door 3 Lock").activeSelf);
+        Turn(-1);
+        Run("tap Interact Btn", "wait 0.1");
+        Assert.Equal("Level 3", Scene());
+    }
+
+    [Fact]
+    public void LevelThreeReturnsToItsDoorOnTheSecondFloor()
+    {
+        Data.LastLevelUnlocked = 3;
+        Load("Menu");
+        Run("tap Right Btn", "tap Level 3 Btn", "wait 0.1");
+        Assert.Equal("Level 3", Scene());
+        Walk(1.8f);
+        Run("tap Next Btn", "wait 0.1");
+        Assert.Equal("Floor_2", Scene());
+        Assert.Equal(Find("Spawn Level3").transform.position, Player.position);
     }
 
     [Fact]
@@ -144,13 +160,11 @@ public class RuleTests : GameTest
         PlayLevel1();
         Run("key C", "wait 3.5");
         Walk(1.8f);
-        Application.internetReachability = NetworkReachability.NotReachable;
-        Run("tap Double Coins Btn");
+        Run("network off", "tap Double Coins Btn");
         Assert.True(Find("No Internet Panel").activeSelf);
         Assert.Equal("Level 1", Scene());
 
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Assert.Contains("[ads] rewarded video shown", Printed("tap Double Coins Btn"));
+        Assert.Contains("[ads] rewarded video shown", Printed("network on", "tap Double Coins Btn"));
         Assert.Equal("Floor_1", Scene());
         Run("wait 2");
         Assert.Equal(20, Data.Coins);

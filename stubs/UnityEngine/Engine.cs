@@ -45,8 +45,8 @@ namespace UnityEngine
             time = 0;
             Time.timeScale = 1f;
             PointerOverUI = false;
-            Cursor.lockState = CursorLockMode.None;
-            Cursor.visible = true;
+            Cursor.lockMode = CursorLockMode.None;
+            Cursor.shown = true;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
 

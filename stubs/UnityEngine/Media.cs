@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.Audio): cameras, renderers, particles,
 // sprites, the animator and audio. Nothing is drawn or animated and no sound is made: an animator
-// keeps the triggers set on it, an audio source prints what it starts playing, and clips, sprites
-// and controllers are blank placeholders. Not Unity's code.
+// keeps the triggers set on it, an audio source prints what it starts playing and a playing sound
+// that it pauses, resumes or stops, and clips, sprites and controllers are blank placeholders. Not
+// Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,9 +103,25 @@ namespace UnityEngine
             Console.WriteLine("[sound] " + (clip ? clip.name : "nothing") + " (volume " + volume + ")");
         }
 
-        public void Stop() { playing = paused = false; }
-        public void Pause() { paused = true; }
-        public void UnPause() { paused = false; }
+        public void Stop()
+        {
+            if (playing) Print("stopped");
+            playing = paused = false;
+        }
+
+        public void Pause()
+        {
+            if (isPlaying) Print("paused");
+            paused = true;
+        }
+
+        public void UnPause()
+        {
+            if (playing && paused) Print("resumed");
+            paused = false;
+        }
+
+        private void Print(string change) { Console.WriteLine("[sound] " + (clip ? clip.name : "nothing") + " " + change); }
     }
 }
 

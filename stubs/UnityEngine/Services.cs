@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.SceneManagement, UnityEngine.Analytics):
-// saved values in memory, JSON, resources, the console, time, keys, the cursor, the application,
-// scene loading and analytics events printed to the console. Not Unity's code.
+// saved values (in a file when the host names one), JSON, resources, the console, time, keys, the
+// cursor, the application, scene loading and analytics events printed to the console. Not Unity's
+// code.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -13,12 +15,31 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+        /// <summary>The file the values are kept in, when the host names one; Save writes it and Load reads it.</summary>
+        public static string FilePath;
+
         public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
+
+        public static void Save()
+        {
+            if (FilePath == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllLines(FilePath, values.Select(v => (v.Value is int ? "int" : "float") + "\t" + v.Key + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>For the host: reads the saved values back, as Unity does at startup.</summary>
+        public static void Load()
+        {
+            if (FilePath == null || !File.Exists(FilePath)) return;
+            foreach (var line in File.ReadAllLines(FilePath).Select(l => l.Split('\t')))
+            {
+                values[line[1]] = line[0] == "int" ? (object)int.Parse(line[2], CultureInfo.InvariantCulture) : float.Parse(line[2], CultureInfo.InvariantCulture);
+            }
+        }
     }
 
     public static class JsonUtility
@@ -86,10 +107,14 @@ namespace UnityEngine
 
     public enum CursorLockMode { None, Locked }
 
+    // Prints its lock state and visibility when they are set.
     public static class Cursor
     {
-        public static CursorLockMode lockState { get; set; }
-        public static bool visible { get; set; } = true;
+        internal static CursorLockMode lockMode;
+        internal static bool shown = true;
+
+        public static CursorLockMode lockState { get { return lockMode; } set { lockMode = value; Console.WriteLine("[cursor] " + value); } }
+        public static bool visible { get { return shown; } set { shown = value; Console.WriteLine("[cursor] " + (value ? "visible" : "hidden")); } }
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
