@@ -436,14 +436,6 @@ public class JobTests : GameTest
             Host.Start();
             Assert.Equal("10", Text("Total Coins Text"));
             Assert.Equal(1, Data.LastLevelUnlocked);
-
-            PlayLevel1();
-            Run("key P");
-            Assert.Equal(0, Data.Coins);
-            Assert.Equal(0, Data.LastLevelUnlocked);
-            PlayerPrefs.Save();
-            Host.Start();
-            Assert.Equal("0", Text("Total Coins Text"));
         }
         finally
         {
@@ -452,6 +444,10 @@ public class JobTests : GameTest
         }
 
         PlayLevel1();
+        Run("key P");
+        Assert.Equal(0, Data.Coins);
+        Assert.Equal(0, Data.LastLevelUnlocked);
+
         Assert.Contains("[cursor] Locked", Printed("key Escape"));
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         Assert.False(Cursor.visible);

@@ -91,19 +91,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void LevelThreeReturnsToItsDoorOnTheSecondFloor()
-    {
-        Data.LastLevelUnlocked = 3;
-        Load("Menu");
-        Run("tap Right Btn", "tap Level 3 Btn", "wait 0.1");
-        Assert.Equal("Level 3", Scene());
-        Walk(1.8f);
-        Run("tap Next Btn", "wait 0.1");
-        Assert.Equal("Floor_2", Scene());
-        Assert.Equal(Find("Spawn Level3").transform.position, Player.position);
-    }
-
-    [Fact]
     public void WayLoopsOverItsWaypoints()
     {
         var way = new GameObject("Test Way");

@@ -100,7 +100,7 @@ namespace UnityEngine
         {
             playing = true;
             paused = false;
-            Console.WriteLine("[sound] " + (clip ? clip.name : "nothing") + " (volume " + volume + ")");
+            Print("(volume " + volume + ")");
         }
 
         public void Stop()
