@@ -106,10 +106,12 @@ public class AudioManager : MonoBehaviour
 
     /// <summary>
     /// Pauses only sounds that are playing, so UnPause later resumes just those via HasPaused.
+    /// The music is left out when none has been started yet.
     /// </summary>
     public void Pause()
     {
-        currentMusic.Pause();
+        if (currentMusic != null)
+            currentMusic.Pause();
 
         for (int i = 0; i < sounds.Length; i++)
         {
@@ -121,7 +123,8 @@ public class AudioManager : MonoBehaviour
 
     public void UnPause()
     {
-        currentMusic.UnPause();
+        if (currentMusic != null)
+            currentMusic.UnPause();
 
         for (int i = 0; i < sounds.Length; i++)
         {

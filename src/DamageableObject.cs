@@ -86,8 +86,11 @@ public class DamageableObject : MonoBehaviour, IDamagable
 
         // монеты
         int rndCoins = Random.Range(1, 3);
-        ScoreManager.Instance.AddCoins(rndCoins);
-        ScoreManager.Instance.AddRage(200);
+        if (ScoreManager.Instance)
+        {
+            ScoreManager.Instance.AddCoins(rndCoins);
+            ScoreManager.Instance.AddRage(200);
+        }
 
         // очки
         GameObject scoreCanv = Instantiate(GameController.Instance.ScoreCanvas, point.transform.position, Quaternion.identity);
@@ -113,10 +116,12 @@ public class DamageableObject : MonoBehaviour, IDamagable
 
     public void TakeDamage(float damage, Vector3 pos)
     {
+        // Once health reaches zero further hits are ignored, so Destroy runs only once.
+        if (health <= 0)
+            return;
+
         health -= damage;
 
-        // Further hits after health reaches zero call Destroy again, since nothing stops repeat
-        // calls.
         if (health <= 0)
         {
             Destroy();
@@ -132,13 +137,14 @@ public class DamageableObject : MonoBehaviour, IDamagable
     }
 
     /// <summary>
-    /// Only raises the level target; the score field used on destruction is left unchanged.
+    /// Moves the level target by the change, and the new score is the one awarded on destruction.
     /// </summary>
     public void SetScore(int score)
     {
         if (LevelManager.Instance)
         {
-            LevelManager.Instance.TargetScore += score;
+            LevelManager.Instance.TargetScore += score - this.score;
         }
+        this.score = score;
     }
 }

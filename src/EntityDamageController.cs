@@ -119,7 +119,8 @@ public class EntityDamageController : MonoBehaviour, IDamagable
 
 		// Random.Range with ints excludes the upper bound, so 3 to 5 coins.
 		int coinsSpawned = Random.Range(3,6);
-		ScoreManager.Instance.AddCoins(coinsSpawned);
+		if (ScoreManager.Instance)
+			ScoreManager.Instance.AddCoins(coinsSpawned);
 
 		GetComponentInChildren<ParticleSystem>().Play();
 

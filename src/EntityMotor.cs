@@ -44,6 +44,9 @@ public class EntityMotor : MonoBehaviour
 
 	public void StartMoving()
 	{
+		if (checkingDistanceRoutine != null)
+			StopCoroutine(checkingDistanceRoutine);
+
 		checkingDistanceRoutine = StartCoroutine(CheckingDistance());
 	}
 
@@ -87,7 +90,7 @@ public class EntityMotor : MonoBehaviour
 		StartMoving();
 	}
 	/// <summary>
-	/// Only the most recent routine handle is stopped; each Walk or Run call starts a new one.
+	/// Stops the routine; Walk and Run each replace the one running before them.
 	/// </summary>
 	public void Stop()
 	{

@@ -130,9 +130,8 @@ public class GameController : MonoBehaviour
 			Debug.Log("Delete All PlayerPrefs");
 		}
 
-		// GetKey is true on every frame the key is held, so holding Escape flips the lock state
-		// once per frame.
-		if (Input.GetKey(KeyCode.Escape)) 
+		// Each press of Escape flips the lock state once, however long the key is held.
+		if (Input.GetKeyDown(KeyCode.Escape)) 
 		{
 			if (!isCursorLocked) 
 			{

@@ -28,14 +28,16 @@ public class Menu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The menu opens on the first page each time it is enabled, but currentPageIndex is not reset.
+	/// The menu opens on the first page each time it is enabled.
 	/// </summary>
 	private void OnEnable()
 	{
 		CloseAllPages();
 
+		currentPageIndex = 0;
 		pages [0].SetActive (true);
 		leftBtn.SetActive (false);
+		rightBtn.SetActive (true);
 	}
 
 	private void Start()

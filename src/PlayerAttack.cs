@@ -12,11 +12,12 @@ public class PlayerAttack : MonoBehaviour
 
     /// <summary>
     /// Takes the weapon already placed as the holder's first child, so the holder needs one at
-    /// startup.
+    /// startup. Its hits send the animator back to Idle too.
     /// </summary>
     private void Awake()
     {
         currentWeapon = GetCurrentWeapon();
+        currentWeapon.OnHitAction += Hit;
     }
 
     public void ChangewWeapon(Weapon weapon)

@@ -37,13 +37,13 @@ public class PlayerMotor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Gravity is added per call, not accumulated: with gravity -9.81 and scale 1, y becomes the
-	/// input y minus 9.81 on every call.
+	/// The input is this frame's motion. Gravity is added per call, not accumulated: with gravity
+	/// -9.81 and scale 1, y becomes the input y minus 9.81 times the frame time on every call.
 	/// </summary>
 	public void Move(Vector3 velocity)
 	{
 		// gavity affects falling even on flat
-		velocity.y += Physics.gravity.y * gravityScale;
+		velocity.y += Physics.gravity.y * gravityScale * Time.deltaTime;
 		this.velocity = velocity;  
 	}
 

@@ -177,6 +177,9 @@ public class ScoreManager : MonoBehaviour
 
             scoreSliderFill.fillAmount = sliderValue;
 
+            // Another fill running beside this one may have reached a goal, so it is read again.
+            sliderValueToNextGoal = (1 * goalIndex + 1) / 3f;
+
             if (goalIndex < starsImgs.Length && sliderValue >= sliderValueToNextGoal)
             {
                 starsInCurrentLevel++;

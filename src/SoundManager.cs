@@ -139,27 +139,27 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// With no subscribed source, the value is not stored either, so the change is lost.
+    /// The value is stored even when no source is subscribed.
     /// </summary>
     public void SetSoundVolume(float volume)
     {
+        SoundVolume = volume;
         if (SoundVolumeChange == null)
         {
             return;
         }
-        SoundVolume = volume;
         SoundVolumeChange(volume);
     }
     /// <summary>
-    /// As with sound, the value is persisted only when a music source is listening.
+    /// As with sound, the value is persisted even when no music source is listening.
     /// </summary>
     public void SetMusicVolume(float volume)
     {
+        MusicVolume = volume;
         if (MusicVolumeChange == null)
         {
             return;
         }
-        MusicVolume = volume;
         MusicVolumeChange(volume);
     }
 }

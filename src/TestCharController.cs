@@ -15,9 +15,12 @@ public class TestCharController : MonoBehaviour
 
     void Update()
     {
-        // Gravity is added every frame and the y speed is never reset, so it keeps growing while
-        // the object falls.
-        moveDirection.y += Physics.gravity.y * gravityScale;
+        // Gravity speeds the fall by its value every second, and the ground stops it.
+        if (characterController.isGrounded)
+        {
+            moveDirection.y = 0;
+        }
+        moveDirection.y += Physics.gravity.y * gravityScale * Time.deltaTime;
         characterController.Move(moveDirection * Time.deltaTime);
     }
 }

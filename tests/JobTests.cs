@@ -19,6 +19,8 @@ public class JobTests : GameTest
         Assert.True(Find("Page 2").activeSelf);
         Assert.False(Find("Page 1").activeSelf);
         Assert.False(Find("Right Btn").activeSelf);
+        Run("call Menu SetActive False", "call Menu SetActive True", "tap Right Btn");
+        Assert.True(Find("Page 2").activeSelf);
         Run("tap Left Btn");
         Assert.True(Find("Page 1").activeSelf);
         Assert.False(Find("Left Btn").activeSelf);
@@ -351,6 +353,16 @@ public class JobTests : GameTest
         Assert.NotSame(controller, GameController.Instance);
         Run("tap Menu Btn", "wait 0.1");
         Assert.Equal("Menu", Scene());
+
+        // A floor started with no music yet still pauses and resumes the sounds.
+        Object.Destroy(AudioManager.Instance.gameObject);
+        Run("wait 0.02");
+        Load("Floor_1");
+        AudioManager.Instance.PlaySound("Punch");
+        Run("tap Pause Btn");
+        Assert.False(Playing("Punch"));
+        Run("tap Resume Btn");
+        Assert.True(Playing("Punch"));
     }
 
     [Fact]

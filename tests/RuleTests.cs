@@ -31,16 +31,42 @@ public class RuleTests : GameTest
     {
         PlayLevel1();
         ScoreManager.Instance.AddScore(300);
+        ScoreManager.Instance.AddScore(100);
         Run("wait 1");
         Assert.Equal(1, ScoreManager.Instance.StarsInCurrentLevel);
         Assert.Equal("Star Empty", Get<Image>("Score Star 2").sprite.name);
 
-        ScoreManager.Instance.AddScore(800);
+        ScoreManager.Instance.AddScore(700);
         ScoreManager.Instance.AddScore(100);
         Assert.Equal("1100/800", Text("Score Text"));
         Run("wait 2.2");
         Assert.Equal(3, ScoreManager.Instance.StarsInCurrentLevel);
         Assert.Equal(3, Data.GetStarsInLevel(1));
+    }
+
+    [Fact]
+    public void ABreakableAwardsTheScoreItWasSetToOnce()
+    {
+        PlayLevel1();
+        var crate = Get<DamageableObject>("Crate");
+        crate.SetScore(300);
+        Assert.Equal(1000, LevelManager.Instance.TargetScore);
+        crate.TakeDamage(2, Vector3.zero);
+        crate.TakeDamage(2, Vector3.zero);
+        Assert.Equal("300/800", Text("Score Text"));
+    }
+
+    [Fact]
+    public void BreaksAndDeathsNeedNoScoreManager()
+    {
+        PlayLevel1();
+        // As in a scene that has none.
+        Object.Destroy(ScoreManager.Instance.gameObject);
+        ScoreManager.Instance = null;
+        Get<DamageableObject>("Crate").TakeDamage(2, Vector3.zero);
+        Assert.False(Get<MeshRenderer>("Crate").enabled);
+        Get<EntityDamageController>("Worker").TakeDamage(2, Vector3.zero);
+        Assert.Equal(9, Find("Worker").layer);
     }
 
     [Fact]
@@ -123,12 +149,12 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void VolumeIsSavedOnlyWithASourceListening()
+    public void VolumeIsSavedWithNoSourceListening()
     {
         SoundManager.Instance.SetSoundVolume(0.3f);
         SoundManager.Instance.SetMusicVolume(0.4f);
-        Assert.Equal(1f, SoundManager.Instance.SoundVolume);
-        Assert.Equal(1f, SoundManager.Instance.MusicVolume);
+        Assert.Equal(0.3f, SoundManager.Instance.SoundVolume);
+        Assert.Equal(0.4f, SoundManager.Instance.MusicVolume);
     }
 
     [Fact]

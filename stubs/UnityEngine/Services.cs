@@ -102,7 +102,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
     }
 
     public enum CursorLockMode { None, Locked }
