@@ -187,8 +187,6 @@ public class ScoreManager : MonoBehaviour
                 starsImgs[goalIndex].sprite = starFilled;
                 goalIndex++;
 
-                sliderValueToNextGoal = (1 * goalIndex + 1) / 3f;
-
                 // The star count is saved after each new star.
                 SetLevelStars();
             }
