@@ -12,7 +12,7 @@ public class Piece : MonoBehaviour
 
     void Start()
     {
-        // Piece pieces are removed after 20 seconds at most, or earlier once they leave view after
+        // Pieces are removed after 20 seconds at most, or earlier once they leave view after
         // the first 10 seconds.
         transform.gameObject.layer = 9; // перемещаем на Piece слой, чтобы не сталкивались с трубой
 

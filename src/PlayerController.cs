@@ -60,7 +60,6 @@ public class PlayerController : MonoBehaviour
         Vector3 _rotation = new Vector3(0f, yRotation, 0f) * lookSensitivity;
         playerMotor.Rotate(_rotation);
 
-        Vector3 _cameraRot = new Vector3(-xRatation, 0f, 0f) * lookSensitivity;
         // The motor subtracts this pitch from its running total and clamps it to ±85 degrees.
         playerMotor.RotateCamera(_cameraRotationX);
     }

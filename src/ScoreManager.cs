@@ -169,7 +169,7 @@ public class ScoreManager : MonoBehaviour
 
         scoreSliderPreFill.fillAmount = targetSliderValue;
         // goalIndex 0, 1 and 2 give thresholds 1/3, 2/3 and 1.
-        var sliderValueToNextGoal = (1 * goalIndex + 1) / 3f;
+        var sliderValueToNextGoal = (goalIndex + 1) / 3f;
 
         while (sliderValue < targetSliderValue)
         {
@@ -178,7 +178,7 @@ public class ScoreManager : MonoBehaviour
             scoreSliderFill.fillAmount = sliderValue;
 
             // Another fill running beside this one may have reached a goal, so it is read again.
-            sliderValueToNextGoal = (1 * goalIndex + 1) / 3f;
+            sliderValueToNextGoal = (goalIndex + 1) / 3f;
 
             if (goalIndex < starsImgs.Length && sliderValue >= sliderValueToNextGoal)
             {
